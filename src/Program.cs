@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace ExcelConverter
+{
+    static class Program
+    {
+        /// <summary>
+        /// Windows Forms needs a single-threaded apartment on the UI thread.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            frmExcelConverter app = new frmExcelConverter();
+            Application.Run(app);
+        }
+    }
+}
