@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace ExcelConverter
+{
+    /// <summary>
+    /// The settings window.
+    /// </summary>
+    public class frmMain : Form
+    {
+    }
+}
