@@ -461,9 +461,11 @@ namespace ExcelConverter
 
         /// <summary>
         /// Must be called on the UI thread, so that progress and completion events come back to it.
+        /// The settings are read again first, so that those saved in frmMain take effect.
         /// </summary>
         private void RunConversion()
         {
+            ReadSettings();
             refreshFilesToolStripMenuItem.Enabled = false;
             icoNotify.ShowBalloonTip(5000, "Processing", "Converting Selected Excel Sheets to HTML Files", ToolTipIcon.Info);
             icoNotify.Text = "Converting Selected Excel Sheets to HTML Files";

@@ -86,9 +86,13 @@ namespace ExcelConverter.Tests
                 }
                 started.Set();
                 Application.Run(App);
+                // Mono's NotifyIcon does not join the container that the program disposes, and its
+                // finalizer fails once the X connection is gone: dispose it here.
+                App.Dispose();
+                Field<NotifyIcon>("icoNotify").Dispose();
                 ended.Set();
             });
-            started.Wait();
+            Assert.True(started.Wait(TimeSpan.FromSeconds(30)), "the program did not start");
         }
 
         public string Source
@@ -136,6 +140,13 @@ namespace ExcelConverter.Tests
             OnUi(() => { Field<ToolStripMenuItem>(menuItem).PerformClick(); return 0; });
         }
 
+        /// <summary>Ends the program as Exit does once its question is answered Yes.</summary>
+        public void ExitThread()
+        {
+            OnUi(() => { App.ExitThread(); return 0; });
+            ended.Wait(10000);
+        }
+
         private static void WaitForFtpServer()
         {
             for (int i = 0; i < 100; i++)
@@ -156,10 +167,10 @@ namespace ExcelConverter.Tests
 
         public void Dispose()
         {
-            // Mono's NotifyIcon does not join the container that the program disposes, and its
-            // finalizer fails once the X connection is gone: dispose it while the loop still runs.
-            OnUi(() => { App.ExitThread(); App.Dispose(); Field<NotifyIcon>("icoNotify").Dispose(); return 0; });
-            ended.Wait(10000);
+            if (!ended.IsSet)
+            {
+                ExitThread();
+            }
             ftpServer.Kill();
             ftpServer.WaitForExit();
             Directory.Delete(Dir, true);
