@@ -118,6 +118,8 @@ namespace ExcelConverter
             exitToolStripMenuItem.Text = "E&xit";
             exitToolStripMenuItem.Click += new System.EventHandler(exitContextMenuItem_Click);
 
+            tmrExcelMonitor.Tick += new EventHandler(tmrExcelMonitor_Tick);
+
             htmlWorker.WorkerSupportsCancellation = true;
             // Must stay true: UploadFiles calls ReportProgress, and that throws
             // InvalidOperationException when progress reporting is off.
@@ -141,7 +143,28 @@ namespace ExcelConverter
 
         private void cancelProcessingToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            
+            htmlWorker.CancelAsync();
+        }
+
+        /// <summary>
+        /// Starts a run when the source workbook was written after lastUpdate. A change made while
+        /// a run is busy is picked up by a later tick.
+        /// </summary>
+        private void tmrExcelMonitor_Tick(object sender, EventArgs e)
+        {
+            if (htmlWorker.IsBusy || !File.Exists(strSourcePath))
+            {
+                return;
+            }
+
+            DateTime lastWrite = File.GetLastWriteTime(strSourcePath);
+            if (lastWrite > lastUpdate)
+            {
+                lastUpdate = lastWrite;
+                Settings.Default.LastUpdate = lastUpdate;
+                Settings.Default.Save();
+                RunConversion();
+            }
         }
 
         /// <summary>
@@ -152,12 +175,19 @@ namespace ExcelConverter
         {
             // run html conversion first.
             List<string> lstConverted = GenerateHtml();
+            if (htmlWorker.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
+
             if (lstConverted != null)
             {
                 UpdateIndexFile(lstConverted);
                 // ftp uploader
                 if (!UploadFiles(lstConverted))
                 {
+                    e.Cancel = htmlWorker.CancellationPending;
                     e.Result = "failed";
                     return;
                 }
@@ -166,8 +196,7 @@ namespace ExcelConverter
             }
             else
             {
-                // e.Result is left null on this path. The completion handler only tests for
-                // "failed".
+                e.Result = "failed";
                 LogInfo("No Html files has been generated, Upload process aborted.", EventLogEntryType.Error);
             }
         }
@@ -201,7 +230,12 @@ namespace ExcelConverter
 
         private void htmlWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if ((string)e.Result == "failed")
+            // Result throws on a cancelled run, so Cancelled is tested first.
+            if (e.Cancelled)
+            {
+                icoNotify.ShowBalloonTip(5000, "Processing Cancelled", "Converting/Uploading the selected sheets has been cancelled.", ToolTipIcon.Warning);
+            }
+            else if ((string)e.Result == "failed")
             {
                 icoNotify.ShowBalloonTip(5000, "Conversion Failed!!", "Excel Converter Failed to Convert/Upload Selected Sheets, Please check log files for more information.", ToolTipIcon.Error);
             }
@@ -211,6 +245,7 @@ namespace ExcelConverter
             }
 
             icoNotify.Text = "Monitoring";
+            cancelProcessingToolStripMenuItem.Visible = false;
 
             // Undoes the disable in RunConversion, so a manual refresh is possible again only once
             // the worker has finished.
@@ -398,6 +433,13 @@ namespace ExcelConverter
                 int fileCount = 0;
                 foreach (string strFile in convertedFiles)
                 {
+                    // a cancelled run stops before the next file
+                    if (htmlWorker.CancellationPending)
+                    {
+                        ftp.Close();
+                        return false;
+                    }
+
                     ftp.SendFile(strFile, FTPClient.FTPFileTransferType.Binary);
                     string strFiles = Path.GetFileNameWithoutExtension(strFile) + "_files";
                     string strFilesFolder = Path.GetDirectoryName(strFile) + "\\" + strFiles;
@@ -467,6 +509,7 @@ namespace ExcelConverter
         {
             ReadSettings();
             refreshFilesToolStripMenuItem.Enabled = false;
+            cancelProcessingToolStripMenuItem.Visible = true;
             icoNotify.ShowBalloonTip(5000, "Processing", "Converting Selected Excel Sheets to HTML Files", ToolTipIcon.Info);
             icoNotify.Text = "Converting Selected Excel Sheets to HTML Files";
             htmlWorker.RunWorkerAsync(mnuContext);

@@ -37,7 +37,7 @@ namespace ExcelConverter.Tests
         {
             using (ProgramRun run = new ProgramRun(workbook: null))
             {
-                run.NextResult();
+                Assert.Equal("failed", run.NextResult());
                 Assert.Contains("ERROR: Source Excel File doesn't exists", run.Log);
                 Assert.False(Directory.Exists(run.Uploaded));
             }
@@ -53,7 +53,7 @@ namespace ExcelConverter.Tests
             }
             using (ProgramRun run = new ProgramRun(workbook: "secret.xlsx", password: "wrong"))
             {
-                run.NextResult();
+                Assert.Equal("failed", run.NextResult());
                 Assert.Contains("ERROR: No Html files has been generated", run.Log);
                 Assert.False(Directory.Exists(run.Uploaded));
             }
