@@ -27,7 +27,6 @@ namespace ExcelConverter.Tests
         private readonly ManualResetEventSlim ended = new ManualResetEventSlim();
         private SynchronizationContext ui;
 
-        /// <param name="atStart">runs on the UI thread right after the program is made, while its first run is under way</param>
         /// <summary>
         /// Mono's WinForms posts every completion to the thread that first made a control, so one
         /// UI thread serves all the runs, one after the other.
@@ -48,7 +47,7 @@ namespace ExcelConverter.Tests
             uiThread.Start();
         }
 
-        public ProgramRun(string workbook = "book.xlsx", string sheets = "Sales;Stock", string password = "", string ftpPassword = "password", Action<ProgramRun> atStart = null)
+        public ProgramRun(string workbook = "book.xlsx", string sheets = "Sales;Stock", string password = "", string ftpPassword = "password")
         {
             Directory.CreateDirectory(Path.Combine(Dir, "ftp"));
             if (workbook != null)
@@ -80,10 +79,6 @@ namespace ExcelConverter.Tests
                 App = new frmExcelConverter();
                 ui = SynchronizationContext.Current;
                 Field<BackgroundWorker>("htmlWorker").RunWorkerCompleted += (s, e) => results.Add(e.Cancelled ? "cancelled" : (string)e.Result);
-                if (atStart != null)
-                {
-                    atStart(this);
-                }
                 started.Set();
                 Application.Run(App);
                 // Mono's NotifyIcon does not join the container that the program disposes, and its
@@ -135,6 +130,17 @@ namespace ExcelConverter.Tests
             return value;
         }
 
+        /// <summary>Waits, up to a minute, until the condition holds on the UI thread.</summary>
+        public void WaitUntil(Func<bool> condition)
+        {
+            Stopwatch waited = Stopwatch.StartNew();
+            while (!OnUi(condition))
+            {
+                Assert.True(waited.Elapsed < TimeSpan.FromMinutes(1), "waited in vain");
+                Thread.Sleep(50);
+            }
+        }
+
         public void Click(string menuItem)
         {
             OnUi(() => { Field<ToolStripMenuItem>(menuItem).PerformClick(); return 0; });
@@ -145,6 +151,12 @@ namespace ExcelConverter.Tests
         {
             OnUi(() => { App.ExitThread(); return 0; });
             ended.Wait(10000);
+        }
+
+        /// <summary>Sends the FTP server a signal: STOP holds every transfer until CONT.</summary>
+        public void SignalFtpServer(string signal)
+        {
+            Process.Start("kill", "-" + signal + " " + ftpServer.Id).WaitForExit();
         }
 
         private static void WaitForFtpServer()
