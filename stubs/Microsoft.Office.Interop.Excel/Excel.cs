@@ -176,8 +176,9 @@ namespace Microsoft.Office.Interop.Excel
             if (workbook.Application.DefaultWebOptions.OrganizeInFolder)
             {
                 string folder = Path.GetFileNameWithoutExtension(filename) + "_files";
-                Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(filename), folder));
-                File.WriteAllText(Path.Combine(Path.GetDirectoryName(filename), folder, "stylesheet.css"),
+                string folderPath = Path.Combine(Path.GetDirectoryName(filename), folder);
+                Directory.CreateDirectory(folderPath);
+                File.WriteAllText(Path.Combine(folderPath, "stylesheet.css"),
                     "table { border-collapse: collapse; }\ntd { border: 1px solid #ccc; padding: 2px 6px; }\n");
                 html.Append("<link rel=Stylesheet href=\"" + folder + "/stylesheet.css\">\n");
             }

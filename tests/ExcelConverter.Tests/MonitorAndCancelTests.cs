@@ -16,7 +16,7 @@ namespace ExcelConverter.Tests
                 Assert.Equal("ok", run.NextResult());
                 Assert.Contains("<td>12</td>", File.ReadAllText(Path.Combine(run.Uploaded, "Sales.html")));
 
-                File.WriteAllBytes(run.Source, File.ReadAllBytes(Path.Combine(Application.StartupPath, "data", "changed.xlsx")));
+                File.WriteAllBytes(run.Source, File.ReadAllBytes(ProgramRun.Data("changed.xlsx")));
                 Assert.Equal("ok", run.NextResult());
                 Assert.Contains("<td>99</td>", File.ReadAllText(Path.Combine(run.Uploaded, "Sales.html")));
             }
@@ -37,7 +37,7 @@ namespace ExcelConverter.Tests
                 run.WaitUntil(() => run.Field<ToolStripMenuItem>("cancelProcessingToolStripMenuItem").Available);
                 run.Click("cancelProcessingToolStripMenuItem");
                 // The writer waits for a reader, so it gets a thread of its own.
-                Task.Run(() => File.WriteAllBytes(run.Source, File.ReadAllBytes(Path.Combine(Application.StartupPath, "data", "book.xlsx"))));
+                Task.Run(() => File.WriteAllBytes(run.Source, File.ReadAllBytes(ProgramRun.Data("book.xlsx"))));
 
                 Assert.Equal("cancelled", run.NextResult());
                 Assert.False(Directory.Exists(run.Uploaded));

@@ -52,7 +52,7 @@ namespace ExcelConverter.Tests
             Directory.CreateDirectory(Path.Combine(Dir, "ftp"));
             if (workbook != null)
             {
-                File.Copy(Path.Combine(Application.StartupPath, "data", workbook), Source);
+                File.Copy(Data(workbook), Source);
             }
             if (Directory.Exists(Path.Combine(Application.StartupPath, "log")))
             {
@@ -88,6 +88,12 @@ namespace ExcelConverter.Tests
                 ended.Set();
             });
             Assert.True(started.Wait(TimeSpan.FromSeconds(30)), "the program did not start");
+        }
+
+        /// <summary>A test workbook in data/ beside the test program.</summary>
+        public static string Data(string workbook)
+        {
+            return Path.Combine(Application.StartupPath, "data", workbook);
         }
 
         public string Source
