@@ -206,7 +206,8 @@ namespace ExcelConverter
         /// for example "C:\ConvertedHTML\Sales.html" becomes &lt;div class='contentdiv'&gt;&lt;?php
         /// include_once "Sales.html"; ?&gt;&lt;/div&gt;. Only the file name is used, so the pages
         /// must be uploaded into the same remote folder as index.php. An empty list replaces the
-        /// marker with nothing. If the template can't be read, no index.php is written.
+        /// marker with nothing. If the template can't be read, the error is logged and no index.php is
+        /// written.
         /// </summary>
         private void UpdateIndexFile(List<string> convertedFiles)
         {
@@ -222,9 +223,9 @@ namespace ExcelConverter
 
                 File.WriteAllText(Application.StartupPath + "\\index.php", strIndexFile.Replace("<!--includes-->", stbIncludes.ToString()));
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                
+                LogError(ex);
             }
         }
 
@@ -415,15 +416,16 @@ namespace ExcelConverter
         }
 
         /// <summary>
-        /// Uses port 21 in passive mode. Any exception aborts the whole upload and returns false.
+        /// Uses port 21 in passive mode. Any exception is logged and aborts the whole upload, which
+        /// closes the connection and returns false.
         /// Pages, index.php and the slider files go into FtpRemoteFolder, and each support folder
         /// becomes a subfolder of it.
         /// </summary>
         private bool UploadFiles(List<string> convertedFiles)
         {
+            FTPClient.FTPConnection ftp = new FTPClient.FTPConnection();
             try
             {
-                FTPClient.FTPConnection ftp = new FTPClient.FTPConnection();
                 ftp.LogMessages = true;
                 ftp.Open(Settings.Default.FtpHost, 21, Settings.Default.FtpUsername, Settings.Default.FtpPassword, FTPClient.FTPMode.Passive);
                 string strRemoteBaseFolder = "/" + Settings.Default.FtpRemoteFolder;
@@ -475,8 +477,10 @@ namespace ExcelConverter
 
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogError(ex);
+                ftp.Close();
                 return false;
             }
         }
