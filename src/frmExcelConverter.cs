@@ -530,7 +530,7 @@ namespace ExcelConverter
             try
             {
                 string logDir = Application.StartupPath + "\\log\\";
-                string entryTime = string.Empty;
+                string logEntry = string.Empty;
                 if (!Directory.Exists(logDir))
                 {
                     Directory.CreateDirectory(logDir);
@@ -538,14 +538,14 @@ namespace ExcelConverter
 
                 if (entryType == EventLogEntryType.Error)
                 {
-                    entryTime = "ERROR: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + string.Format("\r\n");
+                    logEntry = "ERROR: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + string.Format("\r\n");
                 }
                 else
                 {
-                    entryTime = "INFO: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + string.Format("\r\n");
+                    logEntry = "INFO: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + string.Format("\r\n");
                 }
 
-                File.AppendAllText(logDir + DateTime.Now.ToString("dd-MM-yyyy") + ".txt", entryTime);
+                File.AppendAllText(logDir + DateTime.Now.ToString("dd-MM-yyyy") + ".txt", logEntry);
             }
             catch (Exception)
             {
