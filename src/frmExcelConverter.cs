@@ -538,11 +538,11 @@ namespace ExcelConverter
 
                 if (entryType == EventLogEntryType.Error)
                 {
-                    logEntry = "ERROR: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + string.Format("\r\n");
+                    logEntry = "ERROR: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + "\r\n";
                 }
                 else
                 {
-                    logEntry = "INFO: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + string.Format("\r\n");
+                    logEntry = "INFO: " + strLogMessage + " - " + DateTime.Now.ToShortTimeString() + "\r\n";
                 }
 
                 File.AppendAllText(logDir + DateTime.Now.ToString("dd-MM-yyyy") + ".txt", logEntry);
