@@ -567,7 +567,6 @@ namespace ExcelConverter
            }
            
            event_log.Source = _log;
-           byte[] _rawEventLogMessageResourceFile = ASCIIEncoding.ASCII.GetBytes(@"");
            string logStr = @"SYSTEM\CurrentControlSet\Services\EventLog\" + _source;
            // Writing under HKEY_LOCAL_MACHINE needs administrative rights. Without them
            // CreateSubKey throws.
