@@ -567,18 +567,18 @@ namespace ExcelConverter
            }
            
            event_log.Source = _log;
-           string logStr = @"SYSTEM\CurrentControlSet\Services\EventLog\" + _source;
+           string eventLogKeyPath = @"SYSTEM\CurrentControlSet\Services\EventLog\" + _source;
            // Writing under HKEY_LOCAL_MACHINE needs administrative rights. Without them
            // CreateSubKey throws.
-           RegistryKey rkey = Registry.LocalMachine.OpenSubKey(logStr + "\\" + _log);
+           RegistryKey rkey = Registry.LocalMachine.OpenSubKey(eventLogKeyPath + "\\" + _log);
            if (rkey == null){
-               rkey = Registry.LocalMachine.CreateSubKey(logStr + "\\" + _log);
+               rkey = Registry.LocalMachine.CreateSubKey(eventLogKeyPath + "\\" + _log);
            }
            Object registryValue = rkey.GetValue("EventMessageFile");
            if (registryValue == null) {
-               RegistryKey framework2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\.NetFramework\");
-               if (framework2 != null) { 
-                   Object installRoot = framework2.GetValue("InstallRoot", null);
+               RegistryKey frameworkKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\.NetFramework\");
+               if (frameworkKey != null) { 
+                   Object installRoot = frameworkKey.GetValue("InstallRoot", null);
                    if (installRoot != null) {
                        // Builds InstallRoot + "v{Major}.{Minor}.{Build}\EventLogMessages.dll" from
                        // the running runtime version.
@@ -587,13 +587,13 @@ namespace ExcelConverter
                            + Environment.Version.Build + "\\EventLogMessages.dll";
                        if (File.Exists(eventMessageFile))
                        {
-                           rkey = Registry.LocalMachine.OpenSubKey(logStr + "\\" + _log, true);
+                           rkey = Registry.LocalMachine.OpenSubKey(eventLogKeyPath + "\\" + _log, true);
                            rkey.SetValue("EventMessageFile", eventMessageFile
                                , RegistryValueKind.String);
                        }
                    }
                }
-               framework2.Close();
+               frameworkKey.Close();
            }
            rkey.Close();
         }
