@@ -443,17 +443,17 @@ namespace ExcelConverter
                     }
 
                     ftp.SendFile(strFile, FTPClient.FTPFileTransferType.Binary);
-                    string strFiles = Path.GetFileNameWithoutExtension(strFile) + "_files";
-                    string strFilesFolder = Path.GetDirectoryName(strFile) + "\\" + strFiles;
+                    string strFilesFolderName = Path.GetFileNameWithoutExtension(strFile) + "_files";
+                    string strFilesFolder = Path.GetDirectoryName(strFile) + "\\" + strFilesFolderName;
                     if (Directory.Exists(strFilesFolder))
                     {
-                        ftp.MakeDir(strFiles);
+                        ftp.MakeDir(strFilesFolderName);
                         string[] arrFiles = Directory.GetFiles(strFilesFolder);
                         foreach (string strFileToUpload in arrFiles)
                         {
                             // Support files get a full remote path, for example folder "site"
                             // gives "/site/Sales_files/image001.png".
-                            strRemotePath = strRemoteBaseFolder + "/" + strFiles + "/" + Path.GetFileName(strFileToUpload);
+                            strRemotePath = strRemoteBaseFolder + "/" + strFilesFolderName + "/" + Path.GetFileName(strFileToUpload);
                             ftp.SendFile(strFileToUpload, strRemotePath, FTPClient.FTPFileTransferType.Binary);
                         }
                     }
