@@ -14,8 +14,7 @@ namespace ExcelConverter
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            frmExcelConverter app = new frmExcelConverter();
-            Application.Run(app);
+            Application.Run(new frmExcelConverter());
         }
     }
 }
